@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Fountain : MonoBehaviour
+{
+    public bool stream;
+    public bool oneTime;
+    public float startVelocity;
+}

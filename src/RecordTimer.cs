@@ -1,0 +1,4 @@
+public static class RecordTimer
+{
+    public static bool haveFinished;
+}
