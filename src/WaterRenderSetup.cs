@@ -44,6 +44,7 @@ public class WaterRenderSetup : MonoBehaviour
         if(screen != new Vector2Int(Screen.width,Screen.height))
         {
             rt.Release();
+            Destroy(rt);
 
             SetupWater();
         }

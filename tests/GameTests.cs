@@ -60,7 +60,7 @@ public class GameTests : Game, System.IDisposable
         (Screen.width, Screen.height) = (1280, 720);
         Run(1);
         var second = waterCam.targetTexture;
-        Assert.Equal((480, 270, 320, 180, second), (first.width, first.height, second.width, second.height, waterMaterial.GetTexture("_dropsTex")));
+        Assert.Equal((480, 270, 320, 180, second, true), (first.width, first.height, second.width, second.height, waterMaterial["_dropsTex"], Host.destroyed.Contains(first)));
         Object.Destroy(water.gameObject);
         Run(1);
         Assert.False(first.IsCreated() || second.IsCreated());

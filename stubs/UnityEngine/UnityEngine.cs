@@ -90,7 +90,7 @@ public class Object
 
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Copy(original, null, position);
 
-    public static void Destroy(GameObject obj) => Host.destroyed.Add(obj);
+    public static void Destroy(Object obj) => Host.destroyed.Add(obj);
 
     static GameObject Copy(GameObject original, Transform parent, Vector3 position)
     {
@@ -195,7 +195,7 @@ public class Camera : Component
 
 public class ScriptableObject : Object;
 
-public class Texture;
+public class Texture : Object;
 
 public class RenderTexture(RenderTextureDescriptor desc) : Texture
 {
@@ -211,7 +211,6 @@ public record struct RenderTextureDescriptor(int width, int height, GraphicsForm
 public class Material : Dictionary<string, Texture>
 {
     public void SetTexture(string name, Texture value) => this[name] = value;
-    public Texture GetTexture(string name) => this[name];
 }
 
 public record AnimationCurve(float timeStart, float valueStart, float timeEnd, float valueEnd)
@@ -243,7 +242,7 @@ public static class Host
 {
     public static List<GameObject> scene = new();
     internal static List<Coroutine> routines = new();
-    internal static List<GameObject> destroyed = new();
+    public static List<Object> destroyed = new();
 
     const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -261,9 +260,9 @@ public static class Host
         Components<Rigidbody2D>().ForEach(b => b.transform.position += (Vector3)(b.velocity * deltaTime));
         Components<MonoBehaviour>().ForEach(b => Call(b, "Update"));
         waiting.FindAll(r => r.due <= Time.time).ForEach(r => r.Next());
-        destroyed.ForEach(o => o.components.ForEach(c => Call(c, "OnDestroy")));
+        destroyed.ForEach(o => (o as GameObject)?.components.ForEach(c => Call(c, "OnDestroy")));
         scene.RemoveAll(destroyed.Contains);
-        destroyed.Clear();
+        destroyed.RemoveAll(o => o is GameObject);
     }
 
     public static void Clear()
