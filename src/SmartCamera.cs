@@ -16,7 +16,7 @@ public class SmartCamera : MonoBehaviour
 
     private Vector3 currentVelocity;
 
-    private float currentCamScale; private float CamScaleChange;
+    private float currentCamScale; private float camScaleChange;
 
     private Vector2 currentOffset; private Vector2 offsetChange;
 
@@ -30,7 +30,7 @@ public class SmartCamera : MonoBehaviour
         //Dynamically changes size of the camera based on velocity
         currentCamScale = Mathf.SmoothDamp(currentCamScale,
             1 + target.velocity.magnitude * config.sizeVelocityFactor,
-            ref CamScaleChange, config.cameraResizeSmooth);
+            ref camScaleChange, config.cameraResizeSmooth);
 
         // All cameras get the same size so their views stay matched.
         for (int i = 0; i < cameras.Length; i++)
@@ -49,11 +49,11 @@ public class SmartCamera : MonoBehaviour
             ref offsetChange, config.offsetSmooth);
 
         //Following behaviour
-        float normalizedDistance = Vector3.Distance((Vector2)target.position + currentOffset, transform.position) / config.maxDistance;
+        float normalizedDistance = Vector3.Distance(target.position + currentOffset, transform.position) / config.maxDistance;
         // Distance is normalized by maxDistance, so the curve input is 1 when the camera lags by
         // exactly maxDistance.
         float smoothTime = config.smoothFromDistance.Evaluate(normalizedDistance);
         transform.position = Vector3.SmoothDamp(transform.position,
-            (Vector2)target.position + currentOffset, ref currentVelocity, smoothTime);
+            target.position + currentOffset, ref currentVelocity, smoothTime);
     }
 }
