@@ -36,7 +36,8 @@ public struct Vector3(float x, float y, float z)
     public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
 
-    public static float Distance(Vector3 a, Vector3 b) => new Vector2(((Vector2)(a - b)).magnitude, a.z - b.z).magnitude;
+    public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
     public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 velocity, float smoothTime) =>
         new(Mathf.SmoothDamp(current.x, target.x, ref velocity.x, smoothTime),
